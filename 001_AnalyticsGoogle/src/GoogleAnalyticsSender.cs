@@ -631,7 +631,7 @@ namespace Analytics.Google
 					break;
 
 				case RemoteExperimentDeterminationEvent remoteExperimentDeterminationEvent:
-					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, ExperimentService, remoteExperimentDeterminationEvent.DeterminationStatus, remoteExperimentDeterminationEvent.TimerElapsed.Seconds.ToString());
+					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, ExperimentService, remoteExperimentDeterminationEvent.DeterminationStatus, ((int)remoteExperimentDeterminationEvent.TimerElapsed.TotalSeconds).ToString());
 					break;
 
 				case ShowRemoveBrandingPopupEvent showRemoveBrandingPopupEvent:
@@ -711,13 +711,11 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_offer", string.Format("{0}_{1}", packName, groupName1));
 					break;
 				case AdvancedCrossSaleSplitTestFvdShowDiscountOfferEvent advancedCrossSaleSplitTestFvdShowDiscountOfferEvent:
-					// The label formats SplitTestGroup itself, not its GroupName, so the text is
-					// whatever that object's ToString yields.
-					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_giraffe", string.Format("{0}_{1}", advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.PackName, advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.SplitTestGroup));
+					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_giraffe", string.Format("{0}_{1}", advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.PackName, advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.SplitTestGroup.GroupName));
 					break;
 
 				case AdvancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent:
-					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "pay_selected_giraffe", string.Format("{0}_{1}_{2}", advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.PackName, advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.PaySystem, advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.SplitTestGroup));
+					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "pay_selected_giraffe", string.Format("{0}_{1}_{2}", advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.PackName, advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.PaySystem, advancedCrossSaleSplitTestFvdClickDiscountPayOnPaymentButtonEvent.SplitTestGroup.GroupName));
 					break;
 
 				case AdvancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent:

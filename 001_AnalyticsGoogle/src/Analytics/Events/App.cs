@@ -1,0 +1,8 @@
+namespace Analytics.Events
+{
+	public enum App
+	{
+		Fvc,
+		Fvd,
+	}
+}

@@ -1,0 +1,7 @@
+namespace Common.Tools
+{
+	public interface IApplicationShutdownHandler
+	{
+		void HandleApplicationShutdown();
+	}
+}

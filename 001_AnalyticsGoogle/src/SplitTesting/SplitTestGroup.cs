@@ -1,0 +1,12 @@
+namespace SplitTesting
+{
+	public class SplitTestGroup
+	{
+		public string GroupName { get; private set; }
+
+		public SplitTestGroup(string groupName)
+		{
+			GroupName = groupName;
+		}
+	}
+}

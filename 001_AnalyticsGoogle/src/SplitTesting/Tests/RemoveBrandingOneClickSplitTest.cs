@@ -1,0 +1,12 @@
+namespace SplitTesting.Tests
+{
+	public class RemoveBrandingOneClickSplitTest
+	{
+		public static class Groups
+		{
+			public static readonly SplitTestGroup Enabled = new SplitTestGroup("Enabled");
+
+			public static readonly SplitTestGroup Disabled = new SplitTestGroup("Disabled");
+		}
+	}
+}

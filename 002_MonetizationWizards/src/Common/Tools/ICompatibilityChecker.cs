@@ -1,0 +1,7 @@
+namespace Common.Tools
+{
+    public interface ICompatibilityChecker
+    {
+        bool IsCompatible();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Tools.License
+{
+    public interface ILicense
+    {
+        string Key { get; }
+    }
+}

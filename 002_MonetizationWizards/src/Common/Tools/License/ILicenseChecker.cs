@@ -1,0 +1,7 @@
+namespace Common.Tools.License
+{
+    public interface ILicenseChecker
+    {
+        KeyValidationResult CheckKey(string key, bool checkOnline);
+    }
+}

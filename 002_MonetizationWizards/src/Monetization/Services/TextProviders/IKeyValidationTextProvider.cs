@@ -1,0 +1,9 @@
+using Common.Tools.License;
+
+namespace Monetization.Services.TextProviders
+{
+    public interface IKeyValidationTextProvider
+    {
+        string GetText(KeyValidationResult keyValidationResult);
+    }
+}

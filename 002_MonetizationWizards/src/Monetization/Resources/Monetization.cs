@@ -13,7 +13,5 @@ namespace Monetization.Resources
         public const string RemoveBrandingPackSuccessMessage = "The Remove Branding Pack is activated.";
 
         public const string RemoveBrandingPackFeatureNoLogo = "No logo in your converted videos";
-
-        public const string RemoveBrandingPackFeatureFreeUpdates = "Free updates";
     }
 }

@@ -15,8 +15,6 @@ namespace Monetization.Wizards
         private KeyValidationResult _keyValidationResult;
         private string _key;
 
-        public string Title { get; private set; }
-
         public bool IsEnabled { get; set; }
 
         public bool IsInstalled { get; private set; }
@@ -27,12 +25,10 @@ namespace Monetization.Wizards
 
         public EnterKeyViewModel(
             IEnterKeyResultHandler enterKeyResultHandler,
-            IKeyValidationTextProvider keyValidationTextProvider,
-            string title)
+            IKeyValidationTextProvider keyValidationTextProvider)
         {
             _enterKeyResultHandler = enterKeyResultHandler;
             _keyValidationTextProvider = keyValidationTextProvider;
-            Title = title;
             IsEnabled = true;
         }
 

@@ -54,7 +54,7 @@ namespace Monetization.Wizards
 
         public EnterKeyViewModel CreateEnterKeyViewModel(IEnterKeyResultHandler enterKeyResultHandler)
         {
-            return new EnterKeyViewModel(enterKeyResultHandler, _keyValidationTextProvider, PackFormsTextProvider.Title);
+            return new EnterKeyViewModel(enterKeyResultHandler, _keyValidationTextProvider);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace Monetization.Services.TextProviders
             return new PackFeaturesTextProvider(new[]
             {
                 Resources.Monetization.RemoveBrandingPackFeatureNoLogo,
-                Resources.Monetization.RemoveBrandingPackFeatureFreeUpdates,
             });
         }
     }

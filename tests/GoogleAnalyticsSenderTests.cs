@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading;
@@ -8,6 +9,7 @@ using Analytics.Events.FVC;
 using Analytics.Events.FVC.MainWindowEvents;
 using Analytics.Events.FVD;
 using Analytics.Events.FVD.AdvancedCrossSaleSplitTest;
+using Analytics.Events.FVD.PremiumPack;
 using Analytics.Events.KingLevel;
 using Analytics.Google;
 using ConfigCommon;
@@ -137,30 +139,71 @@ namespace Backend.Tests
 		}
 
 		[Fact]
+		public void PricesInLabelsUseAPointWhateverTheCulture()
+		{
+			var culture = CultureInfo.CurrentCulture;
+			var commaCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			commaCulture.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo.CurrentCulture = commaCulture;
+			try
+			{
+				_sender.Send(new FvdShowDiscountOfferEvent("Gold", 19.95m));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
+
+			Assert.Equal(new[] { "show_giraffe/Gold_19.95" }, Labels());
+		}
+
+		[Fact]
 		public void ShutdownWaitsForPostsInFlightThenSendsDelayedEventsThatNeedIt()
 		{
 			var slowSender = new GoogleAnalyticsSender(new HttpClient(new SlowHandler(_collect)), "client-1");
 			var shown = new MegaPackAdvertisingShow();
 			slowSender.Send(shown);
 			slowSender.Send(new MegaPackAdvertisingShow());
-			slowSender.Send(new DonateClickedEvent());
+			for (var i = 0; i < 60; i++)
+			{
+				slowSender.Send(new DonateClickedEvent());
+			}
 			shown.NeedToSend = true;
 			Assert.Empty(_collect.Hits);
 
 			slowSender.HandleApplicationShutdown();
 
-			Assert.Equal(new[] { "Donate/donate_clicked", "Mega Pack/show_banner" }, _collect.Hits.Select(h => h["ec"] + "/" + h["ea"]));
+			Assert.Equal(Enumerable.Repeat("Donate/donate_clicked", 60).Append("Mega Pack/show_banner"), _collect.Hits.Select(h => h["ec"] + "/" + h["ea"]));
+		}
+
+		[Fact]
+		public void AFailedPostInFlightDoesNotKeepTheDelayedEventsFromShutdown()
+		{
+			var failingSender = new GoogleAnalyticsSender(new HttpClient(new SlowHandler(_collect, 1)), "client-1");
+			failingSender.Send(new MegaPackAdvertisingShow { NeedToSend = true });
+			failingSender.Send(new DonateClickedEvent());
+
+			failingSender.HandleApplicationShutdown();
+
+			Assert.Equal("Mega Pack/show_banner", _collect.Hits.Select(h => h["ec"] + "/" + h["ea"]).Single());
 		}
 
 		private class SlowHandler : DelegatingHandler
 		{
-			public SlowHandler(HttpMessageHandler inner) : base(inner)
+			private int _failuresLeft;
+
+			public SlowHandler(HttpMessageHandler inner, int failures = 0) : base(inner)
 			{
+				_failuresLeft = failures;
 			}
 
 			protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
 			{
 				await Task.Delay(300, cancellationToken);
+				if (Interlocked.Decrement(ref _failuresLeft) >= 0)
+				{
+					throw new HttpRequestException("the network is down");
+				}
 				return await base.SendAsync(request, cancellationToken);
 			}
 		}

@@ -175,24 +175,34 @@ namespace Analytics.Google
 		{
 			try
 			{
-				// The lock is held for the whole sequence. Each request's completion continuation
-				// calls RemoveRunningRequest, which needs this lock, so those removals stay
-				// blocked until shutdown releases it. The waits are not affected because each one
-				// works on its own ToArray snapshot.
+				// The lock is held only while a snapshot is taken, never during a wait: each
+				// request's completion continuation calls RemoveRunningRequest, which needs this
+				// lock, and blocked continuations would starve the thread pool the posts finish on.
+				Task[] runningRequests;
 				lock (_locker)
 				{
-					// Task.WaitAll returns false on timeout and does not throw for that. It throws
-					// AggregateException if any awaited post faulted or was cancelled, which would
-					// skip the delayed events. The empty catch below absorbs it so shutdown itself
-					// never fails.
-					Task.WaitAll(_runningRequests.ToArray(), TimeSpan.FromSeconds(10));
-
-					SendDelayedEvents();
-
-					// A second snapshot is taken because SendDelayedEvents appends new tasks to
-					// _runningRequests. The first array does not contain them.
-					Task.WaitAll(_runningRequests.ToArray(), TimeSpan.FromSeconds(10));
+					runningRequests = _runningRequests.ToArray();
 				}
+
+				// Task.WaitAll returns false on timeout and does not throw for that. It throws
+				// AggregateException if any awaited post faulted or was cancelled; a failed post
+				// has ended too, so the delayed events are still sent.
+				try
+				{
+					Task.WaitAll(runningRequests, TimeSpan.FromSeconds(10));
+				}
+				catch (AggregateException)
+				{}
+
+				SendDelayedEvents();
+
+				// A second snapshot is taken because SendDelayedEvents appends new tasks to
+				// _runningRequests. The first array does not contain them.
+				lock (_locker)
+				{
+					runningRequests = _runningRequests.ToArray();
+				}
+				Task.WaitAll(runningRequests, TimeSpan.FromSeconds(10));
 			}
 			catch (Exception)
 			{}
@@ -614,7 +624,7 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(FvdPremiumPackTrackingId, FvdSubscription, "show_purchase_form", "3_prices_remove_branding");
 					break;
 				case FvdShowDiscountOfferEvent fvdShowDiscountOfferEvent:
-					SendGoogleAnalyticsEvent(FvdPremiumPackTrackingId, FvdSubscription, "show_giraffe", string.Format("{0}_{1}", fvdShowDiscountOfferEvent.PackName, fvdShowDiscountOfferEvent.Price));
+					SendGoogleAnalyticsEvent(FvdPremiumPackTrackingId, FvdSubscription, "show_giraffe", string.Format("{0}_{1}", fvdShowDiscountOfferEvent.PackName, fvdShowDiscountOfferEvent.Price.ToString(_numberFormatInfo)));
 					break;
 				case FvdClickDiscountPayOnPaymentButtonEvent fvdClickDiscountPayOnPaymentButtonEvent:
 					// Both the action and the label carry the pack name. For pack "Speed" and

@@ -104,7 +104,7 @@ namespace Example
                 case "close" when enterKey != null:
                     enterKey.Close();
                     return;
-                case "close" when host.AlreadyHaveKeyWizards.Last != null:
+                case "close" when host.AlreadyHaveKeyWizards.Last?.IsShown == true:
                     host.AlreadyHaveKeyWizards.Last.Close();
                     return;
                 case "have-key" when offer != null:

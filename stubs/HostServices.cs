@@ -167,13 +167,17 @@ namespace Stubs
     {
         public event Action Completed;
 
+        public bool IsShown { get; private set; }
+
         public void Start()
         {
+            IsShown = true;
             Console.WriteLine("window: already-have-key wizard");
         }
 
         public void Close()
         {
+            IsShown = false;
             Console.WriteLine("window closed");
             Completed?.Invoke();
         }

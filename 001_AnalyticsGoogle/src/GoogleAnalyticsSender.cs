@@ -333,11 +333,11 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, SuperSale, "pay_selected", superSalePaymentButtonClickEvent.PaymentSystem);
 					break;
 
-				case GiraffeWebPackPayPalClickEvent sale18PayPalClickEventForm:
-					SendGoogleAnalyticsEventOnce(GetEventKey(sale18PayPalClickEventForm), GoldPackSalesPipelineTrackingId, WebPack, "sale_web_pack", "paypal");
+				case GiraffeWebPackPayPalClickEvent giraffeWebPackPayPalClickEvent:
+					SendGoogleAnalyticsEventOnce(GetEventKey(giraffeWebPackPayPalClickEvent), GoldPackSalesPipelineTrackingId, WebPack, "sale_web_pack", "paypal");
 					break;
-				case GiraffeWebPackFastspringClickEvent sale18CardClickEvent:
-					SendGoogleAnalyticsEventOnce(GetEventKey(sale18CardClickEvent), GoldPackSalesPipelineTrackingId, WebPack, "sale_web_pack", "card");
+				case GiraffeWebPackFastspringClickEvent giraffeWebPackFastspringClickEvent:
+					SendGoogleAnalyticsEventOnce(GetEventKey(giraffeWebPackFastspringClickEvent), GoldPackSalesPipelineTrackingId, WebPack, "sale_web_pack", "card");
 					break;
 
 				case LicenseServerStatusInaccessibilityEvent _:
@@ -412,16 +412,16 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(SubtitlesPackTrackingId, SubtitlesPack, "subtitles_19_price_selected", "paypal");
 					break;
 
-				case ReactivateKeyShowEvent reactivateKeyShowEvent:
+				case ReactivateKeyShowEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ReactivateKey, "show_button", null);
 					break;
-				case ReactivateKeySuccessEvent reactivateKeySuccessEvent:
+				case ReactivateKeySuccessEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ReactivateKey, "show_success", null);
 					break;
-				case ReactivateKeyFailedEvent reactivateKeyFailedEvent:
+				case ReactivateKeyFailedEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ReactivateKey, "show_fail", null);
 					break;
-				case YoutubeParsingSucceedEvent youtubeParsingSucceedEvent:
+				case YoutubeParsingSucceedEvent _:
 					SendGoogleAnalyticsEvent(FvdPremiumPackTrackingId, ParsingErrors, "YoutubeParsingSucceed", null);
 					break;
 				case YoutubeParsingFailedEvent youtubeParsingFailedEvent:
@@ -432,26 +432,26 @@ namespace Analytics.Google
 					SendMaxDownloadsCountEvent(maxDownloadsCountAtSameTimeEvent.Count);
 					break;
 
-				case CustomProductUpdaterEvent productWebUpdaterEvent:
+				case CustomProductUpdaterEvent customProductUpdaterEvent:
 					// Category and action come straight from the event, so the updater component
 					// decides the names sent to the service.
-					SendGoogleAnalyticsEvent(ProductUpdaterTrackingId, productWebUpdaterEvent.Category, productWebUpdaterEvent.Action, null);
+					SendGoogleAnalyticsEvent(ProductUpdaterTrackingId, customProductUpdaterEvent.Category, customProductUpdaterEvent.Action, null);
 					break;
 
-				case ShowPushOfferEvent showPushOfferEvent:
+				case ShowPushOfferEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, PushOffer, "show_offer", null);
 					break;
-				case ClickOnPushOfferEvent clickOnPushOfferEvent:
+				case ClickOnPushOfferEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, PushOffer, "click_offer", null);
 					break;
-				case CloseByCrossPushOfferEvent closeByCrossPushOfferEvent:
+				case CloseByCrossPushOfferEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, PushOffer, "close_offer", null);
 					break;
 
-				case DefaultCardPaymentLinkGeneratedEvent defaultDdlGeneratedEvent:
+				case DefaultCardPaymentLinkGeneratedEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, DDL, "default_link", "card");
 					break;
-				case DefaultPaypalPaymentLinkGeneratedEvent defaultPaypalDdlGeneratedEvent:
+				case DefaultPaypalPaymentLinkGeneratedEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, DDL, "default_link", "paypal");
 					break;
 
@@ -533,16 +533,16 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBranding, "sale_remove_branding", "paypal_85%");
 					break;
 
-				case Mp3PackFastSpringOneYearClickEvent mp3PackFastSpringOneYearClickEvent:
+				case Mp3PackFastSpringOneYearClickEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "mp3_9_price_selected", "card");
 					break;
-				case Mp3PackFastSpringUnlimitedClickEvent mp3PackFastSpringUnlimitedClickEvent:
+				case Mp3PackFastSpringUnlimitedClickEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "mp3_19_price_selected", "card");
 					break;
-				case Mp3PackPayPalOneYearClickEvent mp3PackPayPalOneYearClickEvent:
+				case Mp3PackPayPalOneYearClickEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "mp3_9_price_selected", "paypal");
 					break;
-				case Mp3PackPayPalUnlimitedClickEvent mp3PackPayPalUnlimitedClickEvent:
+				case Mp3PackPayPalUnlimitedClickEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "mp3_19_price_selected", "paypal");
 					break;
 				case GiraffeMp3PackShowFormEvent giraffeMp3PackShowFormEvent:
@@ -644,7 +644,7 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, ExperimentService, remoteExperimentDeterminationEvent.DeterminationStatus, ((int)remoteExperimentDeterminationEvent.TimerElapsed.TotalSeconds).ToString());
 					break;
 
-				case ShowRemoveBrandingPopupEvent showRemoveBrandingPopupEvent:
+				case ShowRemoveBrandingPopupEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBrandingPopup, "popup_show_ver2", null);
 					// The split-test group is read only after WasAdded confirms the test is
 					// registered. Without the test, only the plain popup hit above is sent.
@@ -657,10 +657,10 @@ namespace Analytics.Google
 						SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, RemoveBrandingOneClick, "show_window", string.Format("{0} Popup", group.GroupName));
 					}
 					break;
-				case CloseRemoveBrandingPopupEvent closeRemoveBrandingPopupEvent:
+				case CloseRemoveBrandingPopupEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBrandingPopup, "popup_ver2_closed", null);
 					break;
-				case ClickRemoveBrandingOnRemoveBrandingPopupEvent clickRemoveBrandingOnRemoveBrandingPopupEvent:
+				case ClickRemoveBrandingOnRemoveBrandingPopupEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBrandingPopup, "popup_ver2_clicked_remove_branding", null);
 					if (SplitTests.WasAdded<RemoveBrandingOneClickSplitTest>())
 					{
@@ -668,27 +668,27 @@ namespace Analytics.Google
 						SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, RemoveBrandingOneClick, "click_RB", string.Format("{0} Popup", group.GroupName));
 					}
 					break;
-				case ClickContinueOnRemoveBrandingPopupEvent clickContinueOnRemoveBrandingPopupEvent:
+				case ClickContinueOnRemoveBrandingPopupEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBrandingPopup, "popup_ver2_clicked_continue", null);
 					break;
 
-				case UnblockMp3PopupShowEvent unblockMp3PopupShowEvent:
+				case UnblockMp3PopupShowEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "show_mp3_popup", null);
 					break;
-				case UnblockMp3PopupGetGoldPackClickEvent unblockMp3PopupGetGoldPackClickEvent:
+				case UnblockMp3PopupGetGoldPackClickEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "clicked_get_gold_mp3_popup", null);
 					break;
-				case UnblockMp3PopupCloseEvent unblockMp3PopupCloseEvent:
+				case UnblockMp3PopupCloseEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, ToMp3, "closed_mp3_popup", null);
 					break;
 
-				case WebPackPopupShowEvent webPackPopupShowEvent:
+				case WebPackPopupShowEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, WebPack, "show_banner", null);
 					break;
-				case RemoveBrandingOutputConvertClickedEvent removeBrandingOutputConvertClickedEvent:
+				case RemoveBrandingOutputConvertClickedEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBranding, "clicked_output_convert", null);
 					break;
-				case RemoveBrandingOutputFormShownEvent removeBrandingOutputFormShownEvent:
+				case RemoveBrandingOutputFormShownEvent _:
 					SendGoogleAnalyticsEvent(GoldPackSalesPipelineTrackingId, RemoveBranding, "show_output_form", null);
 					break;
 
@@ -847,8 +847,8 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HideScrollbarOnFirstLaunch, "first_open_fvc", hideScrollBarOnFirstLaunchFirstStartEvent.Group.GroupName);
 					break;
 
-				case HalfVideoEvents.FirstStartEvent halfVideoTimerFirstStartEvent:
-					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HalfVideo, "first_open_fvc", halfVideoTimerFirstStartEvent.Group.GroupName);
+				case HalfVideoEvents.FirstStartEvent halfVideoFirstStartEvent:
+					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HalfVideo, "first_open_fvc", halfVideoFirstStartEvent.Group.GroupName);
 					break;
 
 				case ShowConvertPropertiesEvent halfVideoShowConvertPropertiesEvent:
@@ -867,10 +867,10 @@ namespace Analytics.Google
 					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HalfVideo, "click_continue_with_logo", null);
 					break;
 
-				case ShowNotificationPopupEvent halfVideostShowNotificationPopupEvent:
+				case ShowNotificationPopupEvent halfVideoShowNotificationPopupEvent:
 					// Both notification popup events send the same action. They can only be told
 					// apart if their group names differ.
-					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HalfVideo, "show_notification_popup", halfVideostShowNotificationPopupEvent.Group.GroupName);
+					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, HalfVideo, "show_notification_popup", halfVideoShowNotificationPopupEvent.Group.GroupName);
 					break;
 
 				case ShowRemoveBrandingNotificationPopupEvent halfVideoShowRemoveBrandingNotificationPopupEvent:

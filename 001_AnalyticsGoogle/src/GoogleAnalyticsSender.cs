@@ -714,11 +714,9 @@ namespace Analytics.Google
 					break;
 
 				case AdvancedCrossSaleSplitTestFvdShowOfferEvent advancedCrossSaleSplitTestFvdShowOfferEvent:
-					var groupName1 = advancedCrossSaleSplitTestFvdShowOfferEvent.SplitTestGroup.GroupName;
-					var packName = advancedCrossSaleSplitTestFvdShowOfferEvent.PackName;
 					// The label is pack then group name. For example, "Gold" in group "A" gives
 					// "Gold_A".
-					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_offer", string.Format("{0}_{1}", packName, groupName1));
+					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_offer", string.Format("{0}_{1}", advancedCrossSaleSplitTestFvdShowOfferEvent.PackName, advancedCrossSaleSplitTestFvdShowOfferEvent.SplitTestGroup.GroupName));
 					break;
 				case AdvancedCrossSaleSplitTestFvdShowDiscountOfferEvent advancedCrossSaleSplitTestFvdShowDiscountOfferEvent:
 					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "show_giraffe", string.Format("{0}_{1}", advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.PackName, advancedCrossSaleSplitTestFvdShowDiscountOfferEvent.SplitTestGroup.GroupName));
@@ -729,13 +727,9 @@ namespace Analytics.Google
 					break;
 
 				case AdvancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent:
-					var groupName2 = advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.SplitTestGroup.GroupName;
-					var packName1 = advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PackName;
-					var paySystem = advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PaySystem;
-					var paymentType = advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PaymentType;
 					// The order here is payment type, pay system, pack, group, which differs from
 					// the other pay_selected labels.
-					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "pay_selected", string.Format("{0}_{1}_{2}_{3}", paymentType, paySystem, packName1, groupName2));
+					SendGoogleAnalyticsEvent(FvdExperimentsTrackingId, FvdAdvancedCrossSell, "pay_selected", string.Format("{0}_{1}_{2}_{3}", advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PaymentType, advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PaySystem, advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.PackName, advancedCrossSaleSplitTestFvdClickPayOnPaymentButtonEvent.SplitTestGroup.GroupName));
 					break;
 
 				case FvdRemoveBrandingAttentionPopupShowEvent _:
@@ -754,17 +748,17 @@ namespace Analytics.Google
 				case GiraffeTimerEvents.FirstStartEvent giraffeTimerFirstStartEvent:
 					// The label is the Giraffe Timer group, "_", then the advanced-subscription
 					// group. Groups "A" and "B" give "A_B".
-					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "first_open_fvc", string.Format("{0}_", giraffeTimerFirstStartEvent.GiraffeTimerSplitTestGroup.GroupName) + string.Format("{0}", giraffeTimerFirstStartEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
+					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "first_open_fvc", string.Format("{0}_{1}", giraffeTimerFirstStartEvent.GiraffeTimerSplitTestGroup.GroupName, giraffeTimerFirstStartEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
 					break;
 
 				case GiraffeTimerEvents.ShowDiscountOfferEvent giraffeTimerShowDiscountOfferEvent:
-					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "show_giraffe", string.Format("{0}_", giraffeTimerShowDiscountOfferEvent.PackName) + string.Format("{0}_", giraffeTimerShowDiscountOfferEvent.GiraffeTimerSplitTestGroup.GroupName) + string.Format("{0}", giraffeTimerShowDiscountOfferEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
+					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "show_giraffe", string.Format("{0}_{1}_{2}", giraffeTimerShowDiscountOfferEvent.PackName, giraffeTimerShowDiscountOfferEvent.GiraffeTimerSplitTestGroup.GroupName, giraffeTimerShowDiscountOfferEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
 					break;
 
 				case GiraffeTimerEvents.PaySelectedDiscountEvent giraffeTimerPaySelectedDiscountEvent:
 					// This is four parts joined by "_". For example, pack "Gold", system "card"
 					// and groups "A" and "B" give "Gold_card_A_B".
-					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "pay_selected_giraffe", string.Format("{0}_", giraffeTimerPaySelectedDiscountEvent.PackName) + string.Format("{0}_", giraffeTimerPaySelectedDiscountEvent.PaymentSystem) + string.Format("{0}_", giraffeTimerPaySelectedDiscountEvent.GiraffeTimerSplitTestGroup.GroupName) + string.Format("{0}", giraffeTimerPaySelectedDiscountEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
+					SendGoogleAnalyticsEvent(FvcExperimentsTrackingId, GiraffeTimer, "pay_selected_giraffe", string.Format("{0}_{1}_{2}_{3}", giraffeTimerPaySelectedDiscountEvent.PackName, giraffeTimerPaySelectedDiscountEvent.PaymentSystem, giraffeTimerPaySelectedDiscountEvent.GiraffeTimerSplitTestGroup.GroupName, giraffeTimerPaySelectedDiscountEvent.AdvancedSubscriptionSplitTestGroup.GroupName));
 					break;
 
 				case WeekAdvancedSubscriptionEvents.FirstStartEvent weekAdvancedSubscriptionFirstStartEvent:
@@ -1091,7 +1085,7 @@ namespace Analytics.Google
 				? analyticsEventInfo.SessionControl.ToString().ToLower()
 				: null;
 
-			var task = Build.HttpContentForGoogleAnalytics
+			var contentBuilder = Build.HttpContentForGoogleAnalytics
 				.WithTrackingId(analyticsEventInfo.TrackingId)
 				.WithClientId(_clientId)
 				.WithCategory(analyticsEventInfo.Category)
@@ -1102,7 +1096,7 @@ namespace Analytics.Google
 
 			// The built content is cast explicitly to FormUrlEncodedContent before posting. The
 			// request is fire-and-forget, and only the task is kept so shutdown can wait for it.
-			var runningRequestTask = _httpClient.PostAsync(GoogleAnalyticsApiUrl, (FormUrlEncodedContent)task);
+			var runningRequestTask = _httpClient.PostAsync(GoogleAnalyticsApiUrl, (FormUrlEncodedContent)contentBuilder);
 			// The task is registered before the continuation is attached. If the post had already
 			// finished, attaching first could run the removal before the add and leave a finished
 			// task in the list.

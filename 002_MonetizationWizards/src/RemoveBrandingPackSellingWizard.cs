@@ -15,7 +15,6 @@ using Monetization.Services.AnalyticsSenders;
 using Monetization.Services.ReactivateKey;
 using SplitTesting;
 using SplitTesting.Tests;
-using RemoveBrandingOneClickSplitTest = SplitTesting.Tests.RemoveBrandingOneClickSplitTest;
 
 namespace Monetization.Wizards
 {
@@ -29,7 +28,7 @@ namespace Monetization.Wizards
         IOfferResultHandler,
         ICloseHandler,
         IEnterKeyResultHandler,
-        Monetization.Wizards.IPackSellingWizardSpy
+        IPackSellingWizardSpy
     {
         private readonly IPack _removeBrandingPack;
         private readonly ILicenseChecker _licenseChecker;
@@ -104,7 +103,7 @@ namespace Monetization.Wizards
             _purchaseFormSource = purchaseFormSource;
             _offerAnalyticsSender = offerAnalyticsSender;
             _discountOfferAnalyticsSender = discountOfferAnalyticsSender;
-}
+        }
 
         private void ShowOffer(object sender, EventArgs e)
         {

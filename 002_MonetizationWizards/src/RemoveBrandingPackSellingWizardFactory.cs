@@ -19,7 +19,6 @@ using Monetization.Services.TextProviders.PackForms;
 using Monetization.Services.TextProviders.PackFeatures;
 using SplitTesting;
 using SplitTesting.Tests;
-using RemoveBrandingOneClickSplitTest = SplitTesting.Tests.RemoveBrandingOneClickSplitTest;
 
 namespace Monetization.Wizards
 {
@@ -113,7 +112,7 @@ namespace Monetization.Wizards
             var removeBrandingPackTextProvidersFactory = new RemoveBrandingPackTextProvidersFactory();
 
             var packFormsTextProvider = removeBrandingPackTextProvidersFactory.CreatePackFormsTextProvider();
-            var removeBrandingPackFeatures = removeBrandingPackTextProvidersFactory.CreatePackFeaturesTextProvider();
+            var packFeaturesTextProvider = removeBrandingPackTextProvidersFactory.CreatePackFeaturesTextProvider();
 
             var currency = _offerCurrencyProvider.GetCurrency();
             // The subscription price provider must also implement IDiscountPriceProvider, or this
@@ -135,7 +134,7 @@ namespace Monetization.Wizards
                 discountPriceProvider.GetDiscountPrice(),
                 currency.ToCurrencySign());
 
-            var discountOfferViewModel =
+            var discountOfferViewModelFactory =
                 new DiscountOfferViewModelFactory(
                     discountedUnlimitedOffer,
                     giraffeTextProvider,
@@ -147,9 +146,9 @@ namespace Monetization.Wizards
                 new PackViewModelsFactory(
                     _keyValidationTextProvider,
                     packFormsTextProvider,
-                    removeBrandingPackFeatures,
+                    packFeaturesTextProvider,
                     _offerDesignProvider,
-                    discountOfferViewModel,
+                    discountOfferViewModelFactory,
                     offers,
                     false),
                 _navigator,
